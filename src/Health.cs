@@ -55,8 +55,8 @@ public class Health : MonoBehaviour
         if(plushyStats.element.Equals("fire"))
         {
 
-            // Fire takes 15% less from plant and 25% more from water; water takes less from plant
-            // and more from fire; plant takes less from water and more from fire. Example: 20 from
+            // Fire takes 15% less from plant and 25% more from water; water takes less from fire
+            // and more from plant; plant takes less from water and more from fire. Example: 20 from
             // water on fire becomes 25.
             if(rivalElement.Equals("plant"))
             {
@@ -83,7 +83,7 @@ public class Health : MonoBehaviour
             if(plushyStats.element.Equals("water"))
             {
 
-                if(rivalElement.Equals("plant"))
+                if(rivalElement.Equals("fire"))
                 {
 
                     damage -= (int)(damage * 0.15f);
@@ -92,7 +92,7 @@ public class Health : MonoBehaviour
                 else 
                 {
 
-                    if(rivalElement.Equals("fire"))
+                    if(rivalElement.Equals("plant"))
                     {
 
                         damage = (int)(damage * 1.25f);

@@ -11,6 +11,8 @@ public class OpenPack : MonoBehaviour{
     Animator animator;
 
     void Start(){
+        // A finished level leaves the game frozen; the opening and the flips wait on game time.
+        Time.timeScale = 1f;
         animator = card.GetComponent<Animator>();
     }
 

@@ -127,4 +127,27 @@ public class RuleTests
         Assert.True(rival.currentHealth < 30);
         Assert.Equal(at, shooter.transform.position);
     }
+
+    [Fact]
+    public void WaterTakesLessFromFireAndMoreFromPlant()
+    {
+        Game.Training();
+        Game.Play("click Card4", "mouse 960 400", "down", "up");
+        Health water = Assert.Single(Game.Tagged("Player")).GetComponent<Health>();
+        Assert.Equal("water", water.GetComponent<PlushyStats>().element);
+        foreach (var (rival, weak, normal, strong) in new[] { ("fire", 43, 85, 127), ("plant", 63, 125, 187) })
+        {
+            int before = water.currentHealth;
+            water.TakeDamage(100, rival);
+            Assert.Contains(before - water.currentHealth, new[] { weak, normal, strong });
+        }
+    }
+
+    [Fact]
+    public void ACardStillFlipsInASummonAfterAFinishedLevel()
+    {
+        TwoWonRoundsOfThreeWinTheLevelAndItsCoins(true, true, true, "Victory", 1000);
+        Game.Play("click Back", "click Summon", "click Single", "mouse 722 810", "down", "mouse 1219 810", "wait 1.2", "up", "down", "up", "wait 4");
+        Assert.NotEqual("", Game.Text("Card"));
+    }
 }
