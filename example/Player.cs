@@ -108,7 +108,7 @@ public static class Player
         return screen + $"cursor: {(Cursor.texture == null ? "default" : Cursor.texture.name)}\n";
     }
 
-    static Vector3 Centre(Vector2[] points) => new Vector3(points.Average(p => p.x), points.Average(p => p.y));
+    static Vector3 Centre(Vector2[] points) => new Vector3(points.Average(p => p.x), points.Average(p => p.y), 0);
 
     /// <summary>Screen pixels of a world point, as the mouse command takes them.</summary>
     static string Pixel(Vector3 world)
