@@ -73,7 +73,7 @@ namespace UnityEngine
     public static class Physics2D
     {
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask) =>
-            Engine.Colliders().Where(c => (layerMask & 1 << c.gameObject.layer) != 0 && Near(c.area, point, radius)).ToArray();
+            Object.FindObjectsOfType<Collider2D>().Where(c => (layerMask & 1 << c.gameObject.layer) != 0 && Near(c.area, point, radius)).ToArray();
 
         static bool Near(Rect r, Vector2 p, float radius)
         {
