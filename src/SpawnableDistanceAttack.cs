@@ -12,10 +12,17 @@ public class SpawnableDistanceAttack : MonoBehaviour
 
     private float speed = 2.5f;
     private Rigidbody2D rigidbody;
+    private string tagName;
+    private int attackDamage;
+    private string element;
 
     void Start()
     {
         rigidbody = GetComponent<Rigidbody2D>();
+        // Taken from the shooter at spawn, as it may be destroyed before this hits.
+        tagName = plushyAttacking.GetComponent<DistanceAttack>().tagName;
+        attackDamage = plushyAttacking.GetComponent<PlushyStats>().attackDamage;
+        element = plushyAttacking.GetComponent<PlushyStats>().element;
 
         //Move the bullet towards the rival plushy
         Vector3 v_diff = (plushyAttacking.GetComponent<DistanceAttack>().rivalPlushy.transform.position - transform.position);
@@ -35,11 +42,10 @@ public class SpawnableDistanceAttack : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.gameObject.tag == plushyAttacking.GetComponent<DistanceAttack>().tagName)
+        if (collision.gameObject.tag == tagName)
         {
-            // Any object with the rival tag triggers this. The damage goes to the shooter's
-            // current rivalPlushy, not to the collider touched.
-            plushyAttacking.GetComponent<DistanceAttack>().rivalPlushy.GetComponent<Health>().TakeDamage(plushyAttacking.GetComponent<PlushyStats>().attackDamage, plushyAttacking.GetComponent<PlushyStats>().element);
+            // The damage goes to the rival touched.
+            collision.gameObject.GetComponent<Health>().TakeDamage(attackDamage, element);
             Destroy(gameObject);
         }
     }

@@ -113,8 +113,10 @@ public class RuleTests
         Assert.Equal(clawCoins, Game.Find<GameStatus>().clawCoins);
     }
 
-    [Fact]
-    public void ARangedPlushyStaysAndShootsItsRival()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ARangedPlushyStaysAndShootsItsRival(bool shooterGone)
     {
         Game.Training();
         Game.Play("click Card3", "mouse 960 400", "down", "up", "wait 15.5");
@@ -123,8 +125,11 @@ public class RuleTests
         Vector3 at = shooter.transform.position;
         Game.Play("wait 0.2");
         Assert.NotNull(GameObject.Find("Projectile(Clone)"));
+        if (shooterGone)
+            Object.Destroy(shooter);
         Game.Play("wait 2");
         Assert.True(rival.currentHealth < 30);
+        Assert.Null(GameObject.Find("Projectile(Clone)"));
         Assert.Equal(at, shooter.transform.position);
     }
 

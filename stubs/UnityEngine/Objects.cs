@@ -99,7 +99,8 @@ namespace UnityEngine
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        /// <summary>As in Unity, asking a destroyed object for a component throws.</summary>
+        public T GetComponent<T>() => destroyed ? throw new MissingReferenceException("The object " + name + " has been destroyed.") : components.OfType<T>().FirstOrDefault();
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public static GameObject Find(string name) => Engine.Active().FirstOrDefault(o => o.name == name);
@@ -125,6 +126,11 @@ namespace UnityEngine
                 child.gameObject.Copy(copy.transform, copies);
             return copy;
         }
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public class Component : Object
