@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Projectile fired by a plushy with DistanceAttack. It aims at and damages that shooter's current
-/// rivalPlushy.
+/// Projectile fired by a plushy with DistanceAttack. It aims at that shooter's current rivalPlushy
+/// and damages the rival it touches.
 /// </summary>
 public class SpawnableDistanceAttack : MonoBehaviour
 {
