@@ -137,7 +137,6 @@ public static class Scenes
         zipper.AddComponent<Rigidbody2D>();
         zipper.AddComponent<BoxCollider2D>().size = new Vector2(0.4f, 0.4f);
         zipper.AddComponent<FollowMouse>().sondZipper = Sound(zipper);
-        Make("ExplosionForce").AddComponent<ExplosionForce>();
 
         GameObject card = Card("Card");
         card.AddComponent<Animator>();

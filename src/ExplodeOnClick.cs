@@ -23,7 +23,6 @@ public class ExplodeOnClick : MonoBehaviour
         {
             _explodable.explode();
             fm.sondZipper.Stop();
-            ExplosionForce ef = FindObjectOfType<ExplosionForce>();
         }
     }
 }

@@ -27,7 +27,6 @@ public class OpenPack : MonoBehaviour{
         // The card is shown and animated only when it has an Animator.
         if (animator != null){
             card.SetActive(true);
-            bool isOpenning = animator.GetBool("open");
             StartCoroutine(Die());
         }
     }

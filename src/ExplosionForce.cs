@@ -1,8 +1,0 @@
-using UnityEngine;
-
-/// <summary>
-/// Only looked up by ExplodeOnClick; it holds nothing.
-/// </summary>
-public class ExplosionForce : MonoBehaviour
-{
-}
