@@ -95,7 +95,7 @@ public static class ClipperHelper
     /// <summary>
     /// Uses the triangle's first three sites as its corners.
     /// </summary>
-    static List<List<IntPoint>> createPolygons( Delaunay.Triangle tri )
+    static List<List<IntPoint>> createPolygons( Triangle tri )
 	{
 		List<List<IntPoint>> polygons = new List<List<IntPoint>>( 1 );
 		polygons.Add( new List<IntPoint>(3) );

@@ -6,7 +6,7 @@ public class ExplodableFragments : ExplodableAddon
 	/// <summary>
 	/// Makes each fragment explodable in turn, copying shatter and layer settings.
 	/// </summary>
-	public override void OnFragmentsGenerated(System.Collections.Generic.List<UnityEngine.GameObject> fragments)
+	public override void OnFragmentsGenerated(List<GameObject> fragments)
 	{
         foreach( var frag in fragments )
         {

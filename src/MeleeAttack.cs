@@ -70,7 +70,7 @@ public class MeleeAttack : MonoBehaviour
 
                 if (!died)
                 {
-                    distance = Vector2.Distance((Vector2)rivalPlushy.transform.position, (Vector2)transform.position);
+                    distance = Vector2.Distance(rivalPlushy.transform.position, transform.position);
 
                     LookAtOpponent(rivalPlushy);
                     Vector2 rivalPlushyPos = new Vector2(rivalPlushy.transform.position.x, rivalPlushy.transform.position.y);
