@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules the jobs rest on; the deck drawn with the tests' seed is Flamy, Flamy, Drippy, Puffy.</summary>
+/// <summary>The rules the game rests on; the deck drawn with the tests' seed is Flamy, Flamy, Drippy, Puffy.</summary>
 public class RuleTests
 {
     [Fact]
@@ -73,7 +73,7 @@ public class RuleTests
         Assert.Equal("5", Game.Text("Coins"));
 
         Game.Play("click Refresh", "click Refresh", "click Card2", "wait 1", "mouse 960 400", "down", "up");
-        JobTests.Cost(2, out int cost);
+        PlayTests.Cost(2, out int cost);
         Assert.True(cost > 1);
         Assert.Empty(Game.Tagged("Player"));
         Assert.Equal("1", Game.Text("Coins"));

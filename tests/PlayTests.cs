@@ -4,11 +4,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job, played from the start through the example's scenes.</summary>
-public class JobTests
+/// <summary>What a player does, played from the start through the example's scenes.</summary>
+public class PlayTests
 {
     [Fact]
-    public void J1_ButtonsLoadTheirScenesAndQuitEndsTheGame()
+    public void ButtonsLoadTheirScenesAndQuitEndsTheGame()
     {
         Game.Start();
         foreach (var (button, scene) in new[] { ("Play", "LevelSelector"), ("Training", "TrainingLevel"), ("Back", "Menu"), ("Summon", "Summon"),
@@ -26,7 +26,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_OneGameStatusKeepsTheCoinsAcrossScenes()
+    public void OneGameStatusKeepsTheCoinsAcrossScenes()
     {
         Game.Start();
         GameStatus status = Game.Find<GameStatus>();
@@ -38,7 +38,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_TheAppliedVolumeGoesToTheMusicAndSurvivesARestart()
+    public void TheAppliedVolumeGoesToTheMusicAndSurvivesARestart()
     {
         Game.Start();
         Game.Play("click Settings", "slide Volume 0.4", "click Apply", "click Back");
@@ -50,7 +50,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_SummonsAreChargedAndOpenTheirPacks()
+    public void SummonsAreChargedAndOpenTheirPacks()
     {
         Game.Start();
         Game.Play("click Summon");
@@ -64,7 +64,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_DraggingTheZipperToThePacksEndExplodesThePack()
+    public void DraggingTheZipperToThePacksEndExplodesThePack()
     {
         Game.Start();
         Game.Play("click Summon", "click Single", "mouse 722 810", "down");
@@ -81,7 +81,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_EachClickFlipsACardAndTheClickAfterTheLastShowsThemAll()
+    public void EachClickFlipsACardAndTheClickAfterTheLastShowsThemAll()
     {
         Game.Start();
         Game.Play("click Summon", "click Multi", "mouse 722 810", "down", "mouse 1219 810", "wait 1.2", "up");
@@ -98,7 +98,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_TheTrainingLevelCountsDownThenTeachesOnce()
+    public void TheTrainingLevelCountsDownThenTeachesOnce()
     {
         Game.Start();
         Game.Play("click Play", "click Training");
@@ -123,7 +123,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_ThreeRoundsWithoutPlushiesEndInDefeatAndFreezeTheGame()
+    public void ThreeRoundsWithoutPlushiesEndInDefeatAndFreezeTheGame()
     {
         Game.Training();
         Text timer = GameObject.Find("Timer").GetComponent<Text>();
@@ -144,7 +144,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_ARaisedCardSpawnsItsPlushyOnTheFieldForItsCost()
+    public void ARaisedCardSpawnsItsPlushyOnTheFieldForItsCost()
     {
         Game.Training();
         Assert.Equal("5", Game.Text("Coins"));
@@ -170,7 +170,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_PlushiesWaitWhilePlanningThenFightUntilOneSideIsGone()
+    public void PlushiesWaitWhilePlanningThenFightUntilOneSideIsGone()
     {
         Game.Training();
         Game.Play("click Card1", "mouse 960 400", "down", "up");
@@ -195,7 +195,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_RReloadsTheCurrentScene()
+    public void RReloadsTheCurrentScene()
     {
         Game.Training();
         Game.Play("click Card1", "mouse 960 400", "down", "up", "key R");
@@ -205,7 +205,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_TheMenuFitsTheScreenAndSetsTheCursor()
+    public void TheMenuFitsTheScreenAndSetsTheCursor()
     {
         Game.Start();
         Assert.Equal(1920, ((RectTransform)GameObject.Find("Canvas").transform).rect.width);
